@@ -28,6 +28,7 @@ public class Boss : MonoBehaviour {
 	public void CheckHealth(float pr_health, Vector3 pos, bool isdie = false) {
 		// When isdie is set, the whole full_health is subtracted, so ramming the player kills the
 		// boss whatever pr_health is.
+		if(health <= 0) return;
 		Health -= isdie ? full_health : pr_health;
 		Health = Mathf.Clamp(health, 0, full_health);
 		if(health <= 0) {
@@ -76,7 +77,7 @@ public class Boss : MonoBehaviour {
 			case "bullet3" : break;
 			case "Player" : break;
 		}
-		if(other.tag.Contains("bullet")) {
+		if(other.tag.Contains("bullet") && other.tag != "bulletboss") {
 			CheckHealth(10, pos);
 			// bullet2 is the continuous beam. It survives the hit and keeps dealing 1 per physics
 			// step through OnTriggerStay2D.

@@ -53,15 +53,15 @@ public class Gun : MonoBehaviour {
 	}
 
 	void Update () {
-		if(GamePlayManager.Instance._state != StateGame.Play) return; //neu co dialog
-		if(Input.GetMouseButtonDown(0)) {
-			fire = true;
-			stop_fire = false;
-		}
 		if(Input.GetMouseButtonUp(0)) {
 			FireBullet2(false);
 			fire = false;
 			stop_fire = true;
+		}
+		if(GamePlayManager.Instance._state != StateGame.Play) return; //neu co dialog
+		if(Input.GetMouseButtonDown(0)) {
+			fire = true;
+			stop_fire = false;
 		}
 
 		// A coroutine starts every frame while the button is held. stop_fire lets only one do any

@@ -124,6 +124,5 @@ namespace UnityEngine {
 		Task<HttpResponseMessage> request;
 		public WWW (string url) { request = client.GetAsync(url); }
 		public bool isDone { get { return request.IsCompleted; } }
-		public string error { get { return request.IsFaulted ? request.Exception.InnerException.Message : null; } }
 	}
 }

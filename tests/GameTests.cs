@@ -122,7 +122,8 @@ public class GameTests {
 		Boss4 boss4 = Spawn(1, 3, 2).GetComponent<Boss4>();
 		BossManager.Instance.total_boss = 1;
 		boss4.CheckHealth(100, Vector3.zero);
-		Assert.Equal(4, boss4.GetComponent<Animator>().GetInteger("state"));
+		boss4.CheckHealth(10, Vector3.zero);
+		Assert.Equal((4, 1), (boss4.GetComponent<Animator>().GetInteger("state"), Count("Coin(Clone)")));
 		Run("wait 1.1");
 		Assert.Equal((false, StateGame.NextLevel), (boss4.gameObject.activeSelf, gm._state));
 	}
@@ -155,6 +156,7 @@ public class GameTests {
 		Assert.Equal((false, "red"), (boss.activeSelf, Color()));
 		float health = gm.Health;
 		GameObject shot = ManagerPool.Instance.AddPool(BossManager.Instance.ListBoss[1].GetComponent<Boss4>().bullet, new Vector3(-3, -1.5f), Pool.BulletBoss);
+		ManagerPool.Instance.AddPool(shot, new Vector3(9.5f, 0), Pool.BulletBoss);
 		GameObject bullet = ManagerPool.Instance.AddPool(gm.taysung.GetChild(0).GetComponent<Gun>().bullet1, new Vector3(9.5f, 0), Pool.BulletPlayer);
 		GameObject edge = Spawn(0, 9.5f, 0);
 		Run("wait 0.05");
