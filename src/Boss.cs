@@ -26,9 +26,9 @@ public class Boss : MonoBehaviour {
 	}
 	
 	public void CheckHealth(float pr_health, Vector3 pos, bool isdie = false) {
+		if(health <= 0) return;
 		// When isdie is set, the whole full_health is subtracted, so ramming the player kills the
 		// boss whatever pr_health is.
-		if(health <= 0) return;
 		Health -= isdie ? full_health : pr_health;
 		Health = Mathf.Clamp(health, 0, full_health);
 		if(health <= 0) {
