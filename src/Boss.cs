@@ -71,12 +71,6 @@ public class Boss : MonoBehaviour {
 
 	void OnTriggerEnter2D(Collider2D other) {
 		Vector3 pos = other.transform.position;
-		switch(other.tag) {
-			case "bullet1" : break;
-			case "bullet2" : break;
-			case "bullet3" : break;
-			case "Player" : break;
-		}
 		if(other.tag.Contains("bullet") && other.tag != "bulletboss") {
 			CheckHealth(10, pos);
 			// bullet2 is the continuous beam. It survives the hit and keeps dealing 1 per physics

@@ -37,7 +37,7 @@ public class Boss4 : Boss {
 			id_state = Random.Range(0, 2) == 1 ? 1 : 2;
 		}
 		// Any nonzero value resets to state 0 and resumes walking.
-		move = id_state == 0 ? true : false;
+		move = id_state == 0;
 		animator.SetInteger("state", id_state);
 	}
 
@@ -45,7 +45,7 @@ public class Boss4 : Boss {
 	{
 		GameObject b = ManagerPool.Instance.AddPool(bullet, gun.position, Pool.BulletBoss);
 		b.transform.localScale = new Vector3(-1, 1, 1);
-		b.GetComponent<Rigidbody2D>().velocity = (Vector2)Vector3.left * 4f;
+		b.GetComponent<Rigidbody2D>().velocity = Vector3.left * 4f;
 	}
 
 	public void Chem() {

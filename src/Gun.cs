@@ -28,7 +28,7 @@ public class Gun : MonoBehaviour {
 				Rigidbody2D rigid = ball3.GetComponent<Rigidbody2D>();
 				// Five pellets: i - 2 adds an upward offset from -0.2 to +0.2, then the result is
 				// normalized to speed 5.
-				rigid.velocity = (Vector2)(((target.transform.position - ball3.transform.position).normalized + Vector3.up * (i-2) * 0.1f) * (2 +  i/2f) ).normalized * 5;
+				rigid.velocity = (((target.transform.position - ball3.transform.position).normalized + Vector3.up * (i-2) * 0.1f) * (2 +  i/2f) ).normalized * 5;
 			}
 		}
     }
@@ -39,7 +39,7 @@ public class Gun : MonoBehaviour {
 		ball.transform.localRotation = transform.parent.localRotation;
 		if(ball.GetComponent<Rigidbody2D>()) {
 			Rigidbody2D rigid = ball.GetComponent<Rigidbody2D>();
-			rigid.velocity = (Vector2)(target.transform.position - ball.transform.position).normalized * 5;
+			rigid.velocity = (target.transform.position - ball.transform.position).normalized * 5;
 		}
 	}
 
@@ -68,7 +68,7 @@ public class Gun : MonoBehaviour {
 		// work at a time.
 		if(fire) StartCoroutine(FireBullet()); 
 		else return;
-		Vector2 pos = (Vector2)transform.position;
+		Vector2 pos = transform.position;
 		Vector2 dir = (pos - (Vector2)target.transform.position).normalized;
 		// dir points from the target to the gun, so subtracting 180 turns the arm toward the
 		// target.
