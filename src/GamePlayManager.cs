@@ -53,8 +53,8 @@ public class GamePlayManager : MonoBehaviour {
 	public bool loadboss = true;
 
 	public float Health { get { return health; } set { 
-			// Clamped to 0..100. With full_health at 100, a health of 73.6 shows as "73%".
-			health = Mathf.Clamp(value, 0, 100);
+			// Clamped to 0..full_health. With full_health at 100, a health of 73.6 shows as "73%".
+			health = Mathf.Clamp(value, 0, full_health);
 			txt_health.text = string.Format("{0}%", (int)(health * 100 / full_health));
 			// Game over happens only when health reaches exactly zero, which the clamp guarantees
 			// for any lethal hit.
